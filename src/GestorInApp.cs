@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// An empty MonoBehaviour with no fields or callbacks.
+/// </summary>
+public class GestorInApp : MonoBehaviour 
+{
+		
+}

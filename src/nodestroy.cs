@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+public class nodestroy : MonoBehaviour
+{
+	private void Awake()
+	{
+		// Keeps this object alive across scene loads; a copy in a reloaded scene adds another.
+		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+	}
+}

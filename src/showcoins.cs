@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class showcoins : MonoBehaviour
+{
+	private void Update()
+	{
+		// Rebuilds the label every frame so purchases show immediately.
+		base.GetComponent<UILabel>().text = "Coins: " + buypowerups.coins;
+	}
+}

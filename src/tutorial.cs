@@ -1,0 +1,14 @@
+using System;
+using UnityEngine;
+
+public class tutorial : MonoBehaviour
+{
+	private void Start()
+	{
+		// Hides the tutorial only once more than seven items are owned.
+		if (Init.totalOwned > 7)
+		{
+			UnityEngine.Object.Destroy(base.gameObject);
+		}
+	}
+}
