@@ -41,8 +41,24 @@ public class Init : MonoBehaviour {
 		}
 		
 		string _filePath=Application.persistentDataPath + "/own.db";
+		// The marbles won in earlier matches, as grabaOwned saved them.
+		if(File.Exists(_filePath))
+		{
+			string[] lineas=File.ReadAllLines(_filePath);
+			totalOwned=0;
+			for(int i=0;i<=100;i++)
+			{
+				owned[i]=lineas[i]=="1";
+				if(owned[i])
+				{
+					totalOwned++;
+				}
+			}
+		}
 		cargaItemsFile();
 		
+		// A line outside 1 to 7 only creates the settings file with its defaults when it is missing.
+		buypowerups.writeData(0,0);
 		
 		// Any nonzero stored value means sound on; 0 means off.
 		int tt=buypowerups.readSonidoData();
