@@ -11,10 +11,18 @@ public static class Program
 {
 	public static void Main()
 	{
-		Levels.Setup(Path.GetFullPath("save"));
-		Engine.Load("init");
+		Start(Path.GetFullPath("save"));
 		string line;
 		while ((line = Console.ReadLine()) != null && Do(line)) {}
+	}
+
+	// The menu is up after init's frame and its own first one.
+	public static void Start(string save)
+	{
+		Levels.Setup(save);
+		Engine.Load("init");
+		Engine.Frame();
+		Engine.Frame();
 	}
 
 	// False once the program is to end.

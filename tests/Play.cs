@@ -12,18 +12,14 @@ using Xunit;
 /// </summary>
 static class Play
 {
-	// write puts files in the save folder before the start; the menu's first frame has run when
-	// this returns.
+	// write puts files in the save folder before the start.
 	public static string Start(Action<string> write = null)
 	{
-		string save = Path.Combine(Path.GetTempPath(), "marbles-" + Guid.NewGuid().ToString("N"));
-		Levels.Setup(save);
+		string save = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "marbles-" + Guid.NewGuid().ToString("N"))).FullName;
 		write?.Invoke(save);
 		// A new process starts with no Global made yet.
 		typeof(Global).GetField("created", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-		Engine.Load("init");
-		Engine.Frame();
-		Engine.Frame();
+		Program.Start(save);
 		return save;
 	}
 
