@@ -94,7 +94,8 @@ public static class Levels
 		GameObject ring = new GameObject("Frontera");
 		SphereCollider edge = ring.AddComponent<SphereCollider>();
 		edge.isTrigger = true;
-		edge.radius = 10f;
+		// The ring passes just outside the launch point, as GestorMarbles' radio takes it.
+		edge.radius = 8.5f;
 		ring.AddComponent<GestorFrontera>();
 
 		GameObject cam = new GameObject("Main Camera") { tag = "MainCamera" };
@@ -166,7 +167,7 @@ public static class Levels
 		g.AddComponent<marblesProps>();
 		Rigidbody body = g.AddComponent<Rigidbody>();
 		body.mass = 0.1f;
-		body.drag = 0.5f;
+		body.drag = 0.3f;
 		g.AddComponent<SphereCollider>().radius = 0.3f;
 		return g;
 	}
