@@ -116,6 +116,8 @@ public static class Levels
 			button.AddComponent<fire>().tam = i;
 		}
 
+		// The HUD: cards 1 to 5, each with its Firecarta, and sprites for 13 captures on each side,
+		// every one in its field of GestorMarbles.
 		GameObject anchor = Child(Child(new GameObject("Marcador"), "Camera"), "Anchor");
 		for (int i = 1; i <= 13; i++)
 		{
@@ -143,6 +145,7 @@ public static class Levels
 		gestor.explosionprefab = Engine.Prefab("Explosion").transform;
 		gestor.mattrailcannon = new Material();
 		gestor.sonidochoque = new AudioClip { name = "choque" };
+		// 997 is the number that GestorFrontera lets leave the ring.
 		gestor.ninjamarble = Body(Engine.Prefab("Ninja"));
 		gestor.ninjamarble.GetComponent<marblesProps>().number = 997;
 	}
