@@ -17,11 +17,6 @@ public class MatchTests
 
 	static marblesProps[] Ring() { return Engine.objects.Select(g => g.GetComponent<marblesProps>()).Where(p => p != null && p.number < 13).ToArray(); }
 
-	static void Cards(string save, int cannon, int forcefield, int bomb, int ninja, int hammer)
-	{
-		File.WriteAllLines(Path.Combine(save, "marbles.cfg"), new[] { cannon, forcefield, bomb, ninja, hammer, 1, 0 }.Select(n => n.ToString()));
-	}
-
 	// Waits until the condition holds, a tenth of a second at a time.
 	static bool Within(float seconds, Func<bool> condition)
 	{
@@ -53,7 +48,7 @@ public class MatchTests
 		Assert.Null(GameObject.Find("Marcador/Camera/Anchor/whostart"));
 
 		// With more than 10 owned, the draw may give the computer the first turn.
-		gestor = Load(5, s => File.WriteAllLines(Path.Combine(s, "own.db"), Enumerable.Range(0, 101).Select(i => i < 20 ? "1" : "0")));
+		gestor = Load(5, s => Play.Owned(s, 20));
 		Assert.Equal("Player 2 start!", Play.Text("Marcador/Camera/Anchor/whostart"));
 		Assert.True(!gestor.playerMarble.active && gestor.iaMarble.active);
 		Assert.Empty(Engine.errors);
@@ -118,7 +113,7 @@ public class MatchTests
 	public void CannonCardCapturesWhatItHits()
 	{
 		string save = null;
-		GestorMarbles gestor = Load(4, s => Cards(save = s, 1, 0, 0, 0, 0));
+		GestorMarbles gestor = Load(4, s => Play.Cfg(save = s, 1, 0, 0, 0, 0, 1, 0));
 		Play.Do("click Marcador/Camera/Anchor/carta1");
 		Assert.Equal("0", Play.Cfg(save)[0]);
 		Assert.True(gestor.cannon);
@@ -137,7 +132,7 @@ public class MatchTests
 	public void BombHammerNinjaAndForcefieldCardsTakeEffectForOneShot()
 	{
 		string save = null;
-		GestorMarbles gestor = Load(4, s => Cards(save = s, 0, 1, 1, 1, 1));
+		GestorMarbles gestor = Load(4, s => Play.Cfg(save = s, 0, 1, 1, 1, 1, 1, 0));
 		Play.Do("click Marcador/Camera/Anchor/carta2", "click Marcador/Camera/Anchor/carta3", "click Marcador/Camera/Anchor/carta4", "click Marcador/Camera/Anchor/carta5");
 		Assert.Equal(new[] { "0", "0", "0", "0", "0", "1", "0" }, Play.Cfg(save));
 		Assert.True(gestor.forcefield && gestor.bomb && gestor.ninja && gestor.hammer && gestor.GOforcefield.active);
@@ -208,12 +203,7 @@ public class MatchTests
 	public void MarblesSoundWhenHitAndTheirShadowsFollow()
 	{
 		GestorMarbles gestor = Load(4);
-		StringWriter output = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(output);
-		Play.Do("touch 576 64", "wait 1.6");
-		Console.SetOut(console);
-		Assert.Contains("Sound: choque", output.ToString());
+		Assert.Contains("Sound: choque", Play.Output(() => Play.Do("touch 576 64", "wait 1.6")));
 		Assert.All(Ring(), p => Assert.Equal((p.transform.position - new Vector3(0f, 0.3f, 0f)).ToString(), p.GetComponent<GestorSombra>().Sombra.transform.position.ToString()));
 	}
 
@@ -221,11 +211,8 @@ public class MatchTests
 	public void KeyKSavesAScreenshot()
 	{
 		Load(4);
-		string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
-		string before = Directory.GetCurrentDirectory();
-		Directory.SetCurrentDirectory(folder);
-		Play.Do("key k");
-		Directory.SetCurrentDirectory(before);
+		string folder = Play.Folder();
+		Play.InFolder(folder, () => Play.Do("key k"));
 		Assert.Single(Directory.GetFiles(folder, "Screenshot*.png"));
 	}
 }

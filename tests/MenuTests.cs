@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -73,7 +71,7 @@ public class MenuTests
 		Assert.Equal(1f, AudioListener.volume);
 
 		// A saved 0 shows unchecked and silent, without flipping.
-		Play.Start(s => File.WriteAllLines(Path.Combine(s, "marbles.cfg"), new[] { "0", "0", "0", "0", "0", "0", "0" }));
+		Play.Start(s => Play.Cfg(s, 0, 0, 0, 0, 0, 0, 0));
 		Assert.False(GameObject.Find("Pantalla0/Sound").GetComponent<UICheckbox>().isChecked);
 		Assert.Equal(0f, AudioListener.volume);
 		Assert.Empty(Engine.errors);
@@ -88,7 +86,7 @@ public class MenuTests
 		Assert.Equal("You have: 0", Play.Text("Pantalla1/Have1"));
 		Assert.Equal(new[] { "0", "0", "0", "0", "0", "1", "0" }, Play.Cfg(save));
 
-		save = Play.Start(s => File.WriteAllLines(Path.Combine(s, "marbles.cfg"), new[] { "0", "0", "0", "0", "0", "1", "300" }));
+		save = Play.Start(s => Play.Cfg(s, 0, 0, 0, 0, 0, 1, 300));
 		Play.Do("click Pantalla1/Buy2", "click Pantalla1/Buy2");
 		Assert.Equal("Coins: 50", Play.Text("Pantalla1/Coins"));
 		Assert.Equal("You have: 1", Play.Text("Pantalla1/Have2"));
@@ -99,7 +97,7 @@ public class MenuTests
 	[Fact]
 	public void OwnDbUnlocksAndTheCollectionCopiesTheStore()
 	{
-		Play.Start(s => File.WriteAllLines(Path.Combine(s, "own.db"), Enumerable.Range(0, 101).Select(i => i < 20 ? "1" : "0")));
+		Play.Start(s => Play.Owned(s, 20));
 		Assert.Equal(20, Init.totalOwned);
 		Assert.Equal(20, Enumerable.Range(0, 101).Count(i => Global.stor.GetItem(i) != null));
 
@@ -118,12 +116,7 @@ public class MenuTests
 	public void MoreGamesOpensItsPage()
 	{
 		Play.Start();
-		StringWriter output = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(output);
-		Play.Do("click Pantalla0/MoreGames");
-		Console.SetOut(console);
-		Assert.Contains("OpenURL: http://branolio.com/games/games.html", output.ToString());
+		Assert.Contains("OpenURL: http://branolio.com/games/games.html", Play.Output(() => Play.Do("click Pantalla0/MoreGames")));
 	}
 
 	[Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -15,7 +16,7 @@ static class Play
 	// write puts files in the save folder before the start.
 	public static string Start(Action<string> write = null)
 	{
-		string save = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "marbles-" + Guid.NewGuid().ToString("N"))).FullName;
+		string save = Folder();
 		write?.Invoke(save);
 		// A new process starts with no Global made yet.
 		typeof(Global).GetField("created", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
@@ -33,6 +34,46 @@ static class Play
 	}
 
 	public static string[] Cfg(string save) { return File.ReadAllLines(Path.Combine(save, "marbles.cfg")); }
+
+	// marbles.cfg's seven lines: five card counts, the sound flag, the coins.
+	public static void Cfg(string save, params int[] lines) { File.WriteAllLines(Path.Combine(save, "marbles.cfg"), lines.Select(n => n.ToString())); }
+
+	// own.db with the first marbles owned.
+	public static void Owned(string save, int count) { File.WriteAllLines(Path.Combine(save, "own.db"), Enumerable.Range(0, 101).Select(i => i < count ? "1" : "0")); }
+
+	public static string Folder() { return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "marbles-" + Guid.NewGuid().ToString("N"))).FullName; }
+
+	// What the action printed.
+	public static string Output(Action action)
+	{
+		StringWriter output = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(output);
+		try
+		{
+			action();
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return output.ToString();
+	}
+
+	// Runs the action with that folder as the working one, where screenshots go.
+	public static void InFolder(string folder, Action action)
+	{
+		string before = Directory.GetCurrentDirectory();
+		Directory.SetCurrentDirectory(folder);
+		try
+		{
+			action();
+		}
+		finally
+		{
+			Directory.SetCurrentDirectory(before);
+		}
+	}
 
 	public static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 }

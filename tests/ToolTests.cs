@@ -10,10 +10,8 @@ public class ToolTests
 	public void IconGeneratorSavesAnIconOfEachMarbleThenIdles()
 	{
 		Play.Start();
-		string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
-		string before = Directory.GetCurrentDirectory();
-		Directory.SetCurrentDirectory(folder);
-		try
+		string folder = Play.Folder();
+		Play.InFolder(folder, () =>
 		{
 			Play.Do("load icons", "wait 1.5");
 			GameObject model = GameObject.Find("Marblef9(Clone)");
@@ -31,11 +29,7 @@ public class ToolTests
 			Assert.Equal(Enumerable.Range(0, 101).Select(i => "iconmarble" + i.ToString("000") + ".png"), Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(f => f));
 			Assert.DoesNotContain(Engine.objects, g => g.name.EndsWith("(Clone)") && g.GetComponent<marblesProps>());
 			Assert.Empty(Engine.errors);
-		}
-		finally
-		{
-			Directory.SetCurrentDirectory(before);
-		}
+		});
 	}
 
 	[Fact]
