@@ -120,10 +120,13 @@ public class MatchTests
 		Assert.Equal(50f, gestor.playerMarble.rigidbody.mass);
 		Assert.NotEqual(Color.white.g, gestor.carta1.GetComponent<UISprite>().color.g);
 
+		// The struck marble hits one behind it, comes back into the shooter and, like that one,
+		// would leave the ring within the same step: each is captured once.
 		marblesProps centre = Ring().Single(p => p.number == 6);
-		Play.Do("touch 384 64");
-		Assert.True(Within(0.1f, () => gestor.ganadasplayer[0] != -1));
-		Assert.Equal(centre.id, gestor.ganadasplayer[0]);
+		marblesProps behind = Ring().Single(p => p.number == 5);
+		behind.transform.position = new Vector3(0f, 0f, 1f);
+		Play.Do("touch 384 64", "wait 0.1");
+		Assert.Equal(new[] { centre.id, behind.id, -1 }, gestor.ganadasplayer.Take(3));
 		Assert.False(centre);
 		Assert.Empty(Engine.errors);
 	}
@@ -205,6 +208,10 @@ public class MatchTests
 		GestorMarbles gestor = Load(4);
 		Assert.Contains("Sound: choque", Play.Output(() => Play.Do("touch 576 64", "wait 1.6")));
 		Assert.All(Ring(), p => Assert.Equal((p.transform.position - new Vector3(0f, 0.3f, 0f)).ToString(), p.GetComponent<GestorSombra>().Sombra.transform.position.ToString()));
+
+		// With the sound off nothing is heard.
+		Load(4, s => Play.Cfg(s, 0, 0, 0, 0, 0, 0, 0));
+		Assert.DoesNotContain("Sound:", Play.Output(() => Play.Do("touch 576 64", "wait 1.6")));
 	}
 
 	[Fact]

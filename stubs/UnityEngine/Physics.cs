@@ -73,6 +73,8 @@ namespace UnityEngine
 	public static class Physics
 	{
 		static readonly HashSet<int> ignored = new HashSet<int>();
+		// The pairs that have met in this step: the engine tells of a step's contact once.
+		static readonly HashSet<(Collider, Collider)> touched = new HashSet<(Collider, Collider)>();
 
 		public static void IgnoreLayerCollision(int layer1, int layer2) { ignored.Add(Math.Min(layer1, layer2) * 32 + Math.Max(layer1, layer2)); }
 
@@ -86,16 +88,39 @@ namespace UnityEngine
 		static List<SphereCollider> Spheres() { return Engine.components.OfType<SphereCollider>().Where(s => s.gameObject.active).ToList(); }
 
 		/// <summary>
-		/// One step: bodies move in small enough parts that a fast one meets what lies in its way,
-		/// then slow by their drag and sleep when nearly still; triggers then hear who left them.
+		/// One step: triggers hear who left them by the positions that the step starts from, as a
+		/// marble that a collision of this step destroys is gone before the next; then bodies move in
+		/// small enough parts that a fast one meets what lies in its way, slow by their drag and sleep
+		/// when nearly still.
 		/// </summary>
 		internal static void Step(float dt)
 		{
 			List<SphereCollider> spheres = Spheres();
 			Rigidbody[] bodies = spheres.Select(s => s.rigidbody).ToArray();
 			List<Rigidbody> moving = Engine.components.OfType<Rigidbody>().Where(b => b.gameObject.active).ToList();
+			foreach (SphereCollider t in spheres.Where(s => s.isTrigger))
+			{
+				t.inside = t.inside ?? new HashSet<Collider>();
+				t.inside.RemoveWhere(c => c.destroyed);
+				for (int i = 0; i < spheres.Count; i++)
+				{
+					if (spheres[i].isTrigger || bodies[i] == null)
+					{
+						continue;
+					}
+					if (Vector3.Distance(spheres[i].transform.position, t.transform.position) < spheres[i].radius + t.radius)
+					{
+						t.inside.Add(spheres[i]);
+					}
+					else if (t.inside.Remove(spheres[i]))
+					{
+						t.gameObject.SendMessage("OnTriggerExit", spheres[i]);
+					}
+				}
+			}
 			float fastest = moving.Select(b => b.sleeping ? 0f : b.velocity.magnitude).DefaultIfEmpty(0f).Max();
 			int parts = Math.Min(1000, 1 + (int)(fastest * dt / 0.1f));
+			touched.Clear();
 			for (int k = 0; k < parts; k++)
 			{
 				foreach (Rigidbody b in moving)
@@ -119,26 +144,6 @@ namespace UnityEngine
 				if (b.velocity.sqrMagnitude < 0.0196f)
 				{
 					b.Sleep();
-				}
-			}
-			foreach (SphereCollider t in spheres.Where(s => s.isTrigger))
-			{
-				t.inside = t.inside ?? new HashSet<Collider>();
-				t.inside.RemoveWhere(c => c.destroyed);
-				for (int i = 0; i < spheres.Count; i++)
-				{
-					if (spheres[i].isTrigger || bodies[i] == null)
-					{
-						continue;
-					}
-					if (Vector3.Distance(spheres[i].transform.position, t.transform.position) < spheres[i].radius + t.radius)
-					{
-						t.inside.Add(spheres[i]);
-					}
-					else if (t.inside.Remove(spheres[i]))
-					{
-						t.gameObject.SendMessage("OnTriggerExit", spheres[i]);
-					}
 				}
 			}
 		}
@@ -174,6 +179,11 @@ namespace UnityEngine
 			{
 				rb.velocity += n * (impulse * ib);
 				rb.sleeping = false;
+			}
+			// They still bounce, but hear of it once a step.
+			if (!touched.Add((a, b)))
+			{
+				return;
 			}
 			Vector3 point = a.transform.position + n * a.radius;
 			a.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = b.gameObject, contacts = new[] { new ContactPoint { point = point, normal = -n } } });
