@@ -39,7 +39,8 @@ public static class Levels
 		GameObject store = new GameObject("MarblesInit");
 		store.AddComponent<Global>();
 		store.AddComponent<UIItemStorage>();
-		Slots(store);
+		// The bootstrap's storage is not on show: its slots are tied to nothing.
+		Slots(store, 4, null);
 		GameObject init = new GameObject("Init");
 		init.AddComponent<Init>().atlasInspector = init.AddComponent<UIAtlas>();
 		init.AddComponent<InvDatabase>();
@@ -80,9 +81,9 @@ public static class Levels
 		Child(p2, "Tutorial").AddComponent<tutorial>();
 
 		GameObject p21 = Pantalla("Pantalla2.1", 0f, -1000f);
-		p21.AddComponent<UIItemStorage>();
+		UIItemStorage collection = p21.AddComponent<UIItemStorage>();
 		p21.AddComponent<Carga>();
-		Slots(p21);
+		Slots(p21, 101, collection);
 
 		Pantalla("Pantalla3", 2000f, 0f);
 	}
@@ -175,24 +176,28 @@ public static class Levels
 		return g;
 	}
 
-	// Every screen but the first has a back button.
+	// Every screen but the first has a Quit that goes back on Escape.
 	static GameObject Pantalla(string name, float x, float y)
 	{
 		GameObject screen = new GameObject(name);
 		screen.transform.position = new Vector3(x, y, 0f);
 		if (x != -4000f)
 		{
-			Child(screen, "Back").AddComponent<Quit>().modo = 1;
+			Child(screen, "Quit").AddComponent<Quit>().modo = 1;
 		}
 		return screen;
 	}
 
-	static void Slots(GameObject storage)
+	// Slot i shows the item at position i of the storage that it is tied to.
+	static void Slots(GameObject parent, int count, UIItemStorage storage)
 	{
-		for (int i = 0; i < 4; i++)
+		for (int i = 0; i < count; i++)
 		{
-			GameObject slot = Child(storage, "Slot" + i);
-			slot.AddComponent<UIStorageSlot>().icon = Child(slot, "Icon").AddComponent<UISprite>();
+			GameObject slot = Child(parent, "Slot" + i);
+			UIStorageSlot shown = slot.AddComponent<UIStorageSlot>();
+			shown.icon = Child(slot, "Icon").AddComponent<UISprite>();
+			shown.storage = storage;
+			shown.slot = i;
 		}
 	}
 

@@ -174,6 +174,8 @@ public class MatchTests
 		Assert.Equal("75", Play.Cfg(save)[6]);
 		Play.Do("wait 5");
 		Assert.Equal("menu", Application.loadedLevelName);
+		Play.Do("click Pantalla0/Play", "wait 1.3", "click Pantalla1/Collection", "wait 1.3");
+		Assert.Equal("iconmarble" + won.ToString("000"), MenuTests.Icons()[won]);
 
 		// The computer's captures lose the match: no reward.
 		gestor = Load(4, s => save = s);

@@ -6,6 +6,9 @@ public class MenuTests
 {
 	static string Camera() { return UnityEngine.Camera.main.transform.position.ToString(); }
 
+	// The icons that the collection's slots show, in order.
+	public static string[] Icons() { return Enumerable.Range(0, 101).Select(i => GameObject.Find("Pantalla2.1/Slot" + i + "/Icon").GetComponent<UISprite>().spriteName).ToArray(); }
+
 	static string[] Shown() { return new[] { "Pantalla0", "Pantalla1", "Pantalla2", "Pantalla2.1", "Pantalla3" }.Where(p => GameObject.Find(p)).ToArray(); }
 
 	[Fact]
@@ -50,7 +53,7 @@ public class MenuTests
 
 		Play.Start();
 		Assert.False(Engine.quit);
-		Assert.False(Program.Do("click Pantalla1/Back"));
+		Assert.False(Program.Do("click Pantalla1/Quit"));
 		Assert.True(Engine.quit);
 	}
 
@@ -109,6 +112,8 @@ public class MenuTests
 		UIItemStorage shown = GameObject.Find("Pantalla2.1").GetComponent<UIItemStorage>();
 		Assert.Equal(101, shown.items.Count);
 		Assert.All(Enumerable.Range(0, 101), i => Assert.Same(Global.stor.GetItem(i), shown.GetItem(i)));
+		// Each owned marble's icon at its position, and none elsewhere.
+		Assert.Equal(Enumerable.Range(0, 101).Select(i => i < 20 ? "iconmarble" + i.ToString("000") : null), Icons());
 		Assert.Empty(Engine.errors);
 	}
 

@@ -104,9 +104,20 @@ public static class NGUITools
 	}
 }
 
+/// <summary>
+/// Shows the icon of the item at its position in the storage; an empty position shows none.
+/// </summary>
 public class UIStorageSlot : MonoBehaviour
 {
 	public UISprite icon;
+	public UIItemStorage storage;
+	public int slot;
+
+	void Update()
+	{
+		InvGameItem item = storage != null ? storage.GetItem(slot) : null;
+		icon.spriteName = item != null ? item.baseItem.iconName : null;
+	}
 }
 
 /// <summary>
@@ -154,4 +165,5 @@ public class InvGameItem
 	public InvGameItem(int id, InvBaseItem bi) { mId = id; mBaseItem = bi; }
 
 	public string name { get { return mBaseItem.name; } }
+	public InvBaseItem baseItem { get { return mBaseItem; } }
 }
