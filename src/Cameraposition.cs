@@ -112,6 +112,8 @@ public class Cameraposition : MonoBehaviour
 		}
 		
 		Vector3 aux=new Vector3(x,y,-1000);
+		// A slide still running stops here, so its arrival cannot hide this destination.
+		StopAllCoroutines();
 		StartCoroutine(seekTargetDirect(aux,this.transform.position,donde,sl));
 		
 	}

@@ -42,6 +42,12 @@ public class MenuTests
 		Assert.True(GameObject.Find("Pantalla2/Locked2").GetComponent<UILabel>().enabled);
 		Assert.NotNull(GameObject.Find("Pantalla2/Tutorial"));
 		Assert.Empty(Engine.errors);
+
+		// A move asked for during a slide takes over: its screen stays on show.
+		Play.Start();
+		Play.Do("click Pantalla0/Play", "wait 0.6", "click Pantalla1/Collection", "wait 1.3");
+		Assert.Equal("(0.0, -1000.0, -1000.0)", Camera());
+		Assert.Equal(new[] { "Pantalla2.1" }, Shown());
 	}
 
 	[Fact]

@@ -286,6 +286,8 @@ namespace UnityEngine
 			}
 		}
 
+		internal static void StopCoroutines(MonoBehaviour owner) { routines.RemoveAll(r => r.owner == owner); }
+
 		// Runs up to the next yield: null waits a frame, WaitForSeconds its time.
 		static bool Advance(Routine r)
 		{
