@@ -49,18 +49,19 @@ public class GeneradorIconMarbles : MonoBehaviour {
 		
 		String cadena="Marblef9,Marblef16,Marblef11,Marblef8,Marblef0,Marblef13,Glass,Marble50,Marble101,Marble102,Marble100,Marble107,Marble109,Marble90,Marble86,Marble117,Marble118,Marblef2,Marble56,Marblef3,Marble140,Marblef6,Marble62,Marblef7,Marble153,Marblef5,Marble159,Marblef17,Marble161,Marblef14,Marble22,Marblef18,Marble105,Monolyth,Marble54,Marble127,Marble6,Marble75,Marble15,Marble64,Marble66,Marble61,Marble79,Marble116,Marble89,Marble9,Marble115,Marble92,Marble93,Marble95,Marble97,Marblebox8,Marblebox9,Marblebox0,Marblebox1,Marblebox10,Marblebox11,Marblebox12,Marblebox13,Marblebox14,Marblebox15,Marblebox16,Marblebox17,Marblebox18,Marblebox19,Marblebox2,Marblebox20,Marblebox21,Marblebox22,Marble99,Marblebox5,Marblebox25,Marblebox26,Marblebox27,Marblebox3,Marble98,Marblebox6,Marblebox24,Marblebox4,Marblebox23,Marblebox7,Marble37,Marblef1,Marble2,Marblef12,BeachBall,Drone,Ebano,Eye,Marble138,Giraffe,Marble142,Marble160,Marble152,Marble157,Marble121,Ball8,Marble53,Oxido,Tiger,Soccer";
 		string[] listadoMarbles=cadena.Split(","[0]);
-		totalTipoMarbles = marblesLoad.Length;
-		tipoMarbles = new GameObject[marblesLoad.Length];
-		// Each loaded prefab is looked up by name in the list above.
-		for (int i=0;i<=100;i++){
+		totalTipoMarbles = listadoMarbles.Length;
+		tipoMarbles = new GameObject[listadoMarbles.Length];
+		// Each loaded prefab is looked up by name in the list above and takes its place there, so
+		// icon n shows the marble at position n; a prefab that is not listed is left out.
+		for (int i=0;i<marblesLoad.Length;i++){
 			int pos=-1;
-			for (int j=0;j<=101;j++){
+			for (int j=0;j<=100;j++){
 				if (listadoMarbles[j]==marblesLoad[i].name){
 					pos=j;
 					break;
 				}
 			}
-			tipoMarbles[i]=(GameObject)marblesLoad[pos];	
+			if (pos!=-1){ tipoMarbles[pos]=(GameObject)marblesLoad[i]; }
 			centropista = GameObject.Find("Centropista");
 			puntosalida  = GameObject.Find("PuntoSalida");
 			// Capturing starts from the first prefab; setting ready lets Update launch the first
@@ -93,7 +94,7 @@ public class GeneradorIconMarbles : MonoBehaviour {
 
 
 		if (ind<totalTipoMarbles){
-			GameObject go = new GameObject();
+			GameObject go;
 			// The model is turned 180 degrees about the vertical axis.
 			go = (GameObject)Instantiate (tipoMarbles[ind],new Vector3 (x,y ,z),Quaternion.AngleAxis(180f, Vector3.up));
 			// The waits leave time for the model to appear, then for the scaled, shadowless model

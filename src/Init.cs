@@ -140,7 +140,7 @@ public class Init : MonoBehaviour {
 			
 			int inicio=-1;
 			// Stops at the first match; inicio stays -1 when no name matches.
-			for(int j=0;j<=101;j++)
+			for(int j=0;j<=100;j++)
 			{
 				if(ordentexto[j]==(objetos[i]).name)
 				{
@@ -152,9 +152,9 @@ public class Init : MonoBehaviour {
 			orden[i]=inicio;
 			
 			InvBaseItem item=new InvBaseItem();
-			item.name=objetos[inicio].name;
-			item.description=objetos[inicio].name;
-			item.attachment=objetos[inicio] as GameObject;
+			item.name=objetos[i].name;
+			item.description=objetos[i].name;
+			item.attachment=objetos[i] as GameObject;
 			item.iconAtlas=atlas;
 			item.slot=InvBaseItem.Slot.Normal;
 			// Pads to three digits, so position 7 gives iconmarble007 and 100 gives iconmarble100.
@@ -195,7 +195,7 @@ public class Init : MonoBehaviour {
 			
 			
 			int inicio=-1;
-			for(int j=0;j<=101;j++)
+			for(int j=0;j<=100;j++)
 			{
 				if(ordentexto[j]==(objetos[i]).name)
 				{
@@ -207,9 +207,9 @@ public class Init : MonoBehaviour {
 			orden[i]=inicio;
 			
 			InvBaseItem item=new InvBaseItem();
-			item.name=objetos[inicio].name;
-			item.description=objetos[inicio].name;
-			item.attachment=objetos[inicio] as GameObject;
+			item.name=objetos[i].name;
+			item.description=objetos[i].name;
+			item.attachment=objetos[i] as GameObject;
 			item.iconAtlas=atlas;
 			item.slot=InvBaseItem.Slot.Normal;
 			item.iconName="iconmarble"+inicio.ToString("000"); 

@@ -13,16 +13,28 @@ using Xunit;
 /// </summary>
 static class Play
 {
-	// write puts files in the save folder before the start.
-	public static string Start(Action<string> write = null)
+	// write puts files in the save folder before the start; byName has the engine give the prefabs
+	// under Resources in name order, as it may: it sets no order.
+	public static string Start(Action<string> write = null, bool byName = false)
 	{
 		string save = Folder();
 		write?.Invoke(save);
 		// A new process starts with no Global made yet.
 		typeof(Global).GetField("created", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-		Program.Start(save);
+		if (!byName)
+		{
+			Program.Start(save);
+			return save;
+		}
+		Levels.Setup(save);
+		ByName();
+		Engine.Load("init");
+		Engine.Frame();
+		Engine.Frame();
 		return save;
 	}
+
+	public static void ByName() { Resources.assets.Sort((a, b) => string.CompareOrdinal(a.name, b.name)); }
 
 	// Typed commands, as a user gives them to the start.
 	public static void Do(params string[] commands)

@@ -30,6 +30,23 @@ public class ToolTests
 			Assert.DoesNotContain(Engine.objects, g => g.name.EndsWith("(Clone)") && g.GetComponent<marblesProps>());
 			Assert.Empty(Engine.errors);
 		});
+
+		// Given in name order, after a prefab that is no marble, each icon still takes the marble
+		// at its place in Init's list.
+		Play.Start();
+		Play.ByName();
+		Resources.assets.Insert(0, Engine.Prefab("Explosion"));
+		folder = Play.Folder();
+		Play.InFolder(folder, () =>
+		{
+			Play.Do("load icons", "wait 1.5");
+			Assert.NotNull(GameObject.Find("Marblef9(Clone)"));
+			Play.Do("wait 4");
+			Assert.NotNull(GameObject.Find("Marblef16(Clone)"));
+			Play.Do("wait 410");
+			Assert.Equal(101, Directory.GetFiles(folder).Length);
+			Assert.Empty(Engine.errors);
+		});
 	}
 
 	[Fact]
