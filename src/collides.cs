@@ -16,12 +16,13 @@ public class collides : MonoBehaviour {
  
     /// <summary>
     /// Only the power-up flags on gestor choose the effect; with none set, a hit does nothing here.
+    /// The cannon acts on marbles alone, as CollideSound tells them, not on the table.
     /// </summary>
     void OnCollisionEnter(Collision collision) 
 	{
 		
 		
-		if(gestor.cannon==true)
+		if(gestor.cannon==true && collision.transform.tag == "Marble")
 		{
 			ContactPoint contact = collision.contacts[0];
 	        Quaternion rotation = Quaternion.FromToRotation (Vector3.up, contact.normal);

@@ -687,6 +687,7 @@ public class GestorMarbles : MonoBehaviour {
 		t.LookAt(arrayMarbles[objetivo].transform);
 		
 		Vector3		forward = t.forward;
+		Destroy(t.gameObject);
 		
 		float 	distanciaIa = Vector3.Distance(arrayMarbles[objetivo].transform.position, iaMarble.transform.position);
 		
@@ -746,7 +747,7 @@ public class GestorMarbles : MonoBehaviour {
 		
 		
 		if (ninja){
-			GameObject		d = new GameObject();
+			GameObject		d;
 			d = (GameObject) Instantiate(ninjamarble, iaMarble.transform.position, Quaternion.identity);
 			// Ninja adds two marbles one unit to the right and left of the camera's view, at the
 			// same velocity. Each is removed after 2 seconds.
@@ -757,7 +758,7 @@ public class GestorMarbles : MonoBehaviour {
 			
 			Destroy(d, 2);
 			
-			GameObject		i = new GameObject();
+			GameObject		i;
 			i = (GameObject) Instantiate(ninjamarble, iaMarble.transform.position, Quaternion.identity);
 			Vector3			left = Vector3.Cross(Vector3.up, Camera.main.transform.forward);
 			i.transform.Translate(left * 1);
@@ -820,7 +821,7 @@ public class GestorMarbles : MonoBehaviour {
 			contFired = 1;
 			
 			if (ninja){
-				GameObject		d = new GameObject();
+				GameObject		d;
 				d = (GameObject) Instantiate(ninjamarble, playerMarble.transform.position, Quaternion.identity);
 				Vector3			right = Vector3.Cross(Camera.main.transform.forward, Vector3.up);
 				d.transform.Translate(right * 1);
@@ -829,7 +830,7 @@ public class GestorMarbles : MonoBehaviour {
 				
 				Destroy(d, 2);
 				
-				GameObject		i = new GameObject();
+				GameObject		i;
 				i = (GameObject) Instantiate(ninjamarble, playerMarble.transform.position, Quaternion.identity);
 				Vector3			left = Vector3.Cross(Vector3.up, Camera.main.transform.forward);
 				i.transform.Translate(left * 1);
@@ -1086,8 +1087,8 @@ public class GestorMarbles : MonoBehaviour {
 
 		}
 		
-		// A shooter below y = -1 has left the table. Putting it to sleep lets marblesParadas
-		// report still.
+		// A shooter or ring marble below y = -1 has left the table. Putting it to sleep lets
+		// marblesParadas report still.
 		if (iaMarble.transform.position.y < -1){
 			iaMarble.rigidbody.Sleep();
 		}
@@ -1099,7 +1100,7 @@ public class GestorMarbles : MonoBehaviour {
 		for(int i=0; i<totalMarbles; i++){
 			if (activasMarbles[i]){
 				if (arrayMarbles[i].transform.position.y < -1){
-					playerMarble.rigidbody.Sleep();
+					arrayMarbles[i].rigidbody.Sleep();
 				}
 			}
 		}

@@ -7,9 +7,9 @@ using Xunit;
 public class MatchTests
 {
 	// Seed 4 gives layout 7: the marbles in a line across the centre, one in the shot's path.
-	static GestorMarbles Load(int seed, Action<string> write = null)
+	static GestorMarbles Load(int seed, Action<string> write = null, bool byName = false)
 	{
-		Play.Start(write);
+		Play.Start(write, byName);
 		UnityEngine.Random.seed = seed;
 		Play.Do("load game", "wait 0.1");
 		return GameObject.Find("GestorMarbles").GetComponent<GestorMarbles>();
@@ -107,6 +107,14 @@ public class MatchTests
 		Assert.True(Within(20f, () => !gestor.humanPlayer));
 		Assert.Equal(-1, gestor.ganadasplayer[0]);
 		Assert.Empty(Engine.errors);
+
+		// A ring marble that falls off the table is put to sleep, so the marbles count as still.
+		gestor = Load(4);
+		Rigidbody fallen = Ring()[0].rigidbody;
+		fallen.transform.position = new Vector3(-6f, -2f, 0f);
+		fallen.AddForce(new Vector3(0f, 0f, 3f), ForceMode.VelocityChange);
+		Play.Do("wait 0.1");
+		Assert.True(fallen.IsSleeping() && gestor.marblesParadas());
 	}
 
 	[Fact]
@@ -128,6 +136,13 @@ public class MatchTests
 		Play.Do("touch 384 64", "wait 0.1");
 		Assert.Equal(new[] { centre.id, behind.id, -1 }, gestor.ganadasplayer.Take(3));
 		Assert.False(centre);
+		Assert.Empty(Engine.errors);
+
+		// A collider that is no marble is not captured.
+		gestor = Load(4, s => Play.Cfg(s, 1, 0, 0, 0, 0, 1, 0));
+		new GameObject("Billar").AddComponent<SphereCollider>().transform.position = new Vector3(0f, 0f, -7f);
+		Play.Do("click Marcador/Camera/Anchor/carta1", "touch 384 64", "wait 0.1");
+		Assert.Equal(-1, gestor.ganadasplayer[0]);
 		Assert.Empty(Engine.errors);
 	}
 
@@ -188,6 +203,17 @@ public class MatchTests
 		Assert.NotNull(GameObject.Find("mensalose(Clone)"));
 		Assert.False(File.Exists(Path.Combine(save, "own.db")));
 		Assert.Equal("0", Play.Cfg(save)[6]);
+		Assert.Empty(Engine.errors);
+
+		// Given in name order, the reload after a win keeps each item with the prefab at its place.
+		Load(4, null, true);
+		foreach (marblesProps p in Ring())
+		{
+			p.transform.position = new Vector3(20f, 0f, 0f);
+		}
+		Play.Do("wait 0.1");
+		Assert.Equal(202, Init.database[0].items.Count);
+		Assert.All(Enumerable.Range(0, 101), i => Assert.Same(Resources.assets[i], Init.database[0].items[101 + i].attachment));
 		Assert.Empty(Engine.errors);
 	}
 
