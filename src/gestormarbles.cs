@@ -624,7 +624,8 @@ public class GestorMarbles : MonoBehaviour {
 	
 	public Transform transformObjetivo(){
 		
-		if (objetivo == 997){
+		// With no marble left (-1), as with 997, the camera looks at the track centre.
+		if (objetivo == 997 || objetivo == -1){
 			return centropista.transform;
 		}else if (activasMarbles[objetivo]){
 			return arrayMarbles[objetivo].transform;

@@ -215,6 +215,18 @@ public class MatchTests
 		Assert.Equal(202, Init.database[0].items.Count);
 		Assert.All(Enumerable.Range(0, 101), i => Assert.Same(Resources.assets[i], Init.database[0].items[101 + i].attachment));
 		Assert.Empty(Engine.errors);
+
+		// The shooter that leaves with the last marbles hands over with none left to aim at.
+		gestor = Load(4);
+		foreach (marblesProps p in Ring())
+		{
+			p.transform.position = new Vector3(20f, 0f, 0f);
+		}
+		gestor.playerMarble.transform.position = new Vector3(20f, 0f, 0f);
+		Play.Do("wait 2");
+		Assert.False(gestor.humanPlayer);
+		Assert.NotNull(GameObject.Find("mensawon(Clone)"));
+		Assert.Empty(Engine.errors);
 	}
 
 	[Fact]
