@@ -55,15 +55,15 @@ public class collides : MonoBehaviour {
 			// The blast centres on this marble, not on the contact point, and reaches radius 3.
 			Vector3 explosionPos=new Vector3(this.transform.position.x,this.transform.position.y,this.transform.position.z);
 	        Collider[] colliders = Physics.OverlapSphere (explosionPos, radius);
-			string mipropiobola;
+			GameObject mipropiobola;
 			
 			if(gestor.humanPlayer)
 			{
-				mipropiobola=gestor.playerMarble.name;
+				mipropiobola=gestor.playerMarble;
 			}
 			else
 			{
-				mipropiobola=gestor.iaMarble.name;
+				mipropiobola=gestor.iaMarble;
 			}
 				
 			
@@ -90,7 +90,7 @@ public class collides : MonoBehaviour {
 						
 						else
 						{
-							if(hit.name.Equals(mipropiobola))
+							if(hit.gameObject==mipropiobola)
 							{
 								continue;
 							}

@@ -167,6 +167,14 @@ public class MatchTests
 		Assert.False(gestor.forcefield || gestor.bomb || gestor.ninja || gestor.hammer || gestor.GOforcefield.active);
 		Assert.Equal(Color.white.g, gestor.carta3.GetComponent<UISprite>().color.g);
 		Assert.Empty(Engine.errors);
+
+		// The bomb alone pushes a marble of the shooter's own kind, which shares its name, too.
+		gestor = Load(4, s => Play.Cfg(s, 0, 0, 1, 0, 0, 1, 0));
+		ring = Ring();
+		ring[5].name = gestor.playerMarble.name;
+		Play.Do("click Marcador/Camera/Anchor/carta3", "touch 576 64");
+		Assert.True(Within(3f, () => ring[6].GetComponent<Rigidbody>().velocity.z > 1f));
+		Assert.True(ring[5].GetComponent<Rigidbody>().velocity.x < -1f);
 	}
 
 	[Fact]
