@@ -17,6 +17,15 @@ public class MatchTests
 
 	static marblesProps[] Ring() { return Engine.objects.Select(g => g.GetComponent<marblesProps>()).Where(p => p != null && p.number < 13).ToArray(); }
 
+	// Every ring marble well outside the ring, where the next step captures it.
+	static void OutOfRing()
+	{
+		foreach (marblesProps p in Ring())
+		{
+			p.transform.position = new Vector3(20f, 0f, 0f);
+		}
+	}
+
 	// Waits until the condition holds, a tenth of a second at a time.
 	static bool Within(float seconds, Func<bool> condition)
 	{
@@ -183,10 +192,7 @@ public class MatchTests
 		string save = null;
 		GestorMarbles gestor = Load(4, s => save = s);
 		marblesProps[] ring = Ring();
-		foreach (marblesProps p in ring)
-		{
-			p.transform.position = new Vector3(20f, 0f, 0f);
-		}
+		OutOfRing();
 		Play.Do("wait 0.1");
 		Assert.NotNull(GameObject.Find("mensawon(Clone)"));
 		int won = ring.Single(p => p.number == 12).id;
@@ -203,10 +209,7 @@ public class MatchTests
 		// The computer's captures lose the match: no reward.
 		gestor = Load(4, s => save = s);
 		gestor.humanPlayer = false;
-		foreach (marblesProps p in Ring())
-		{
-			p.transform.position = new Vector3(20f, 0f, 0f);
-		}
+		OutOfRing();
 		Play.Do("wait 0.1");
 		Assert.NotNull(GameObject.Find("mensalose(Clone)"));
 		Assert.False(File.Exists(Path.Combine(save, "own.db")));
@@ -215,10 +218,7 @@ public class MatchTests
 
 		// Given in name order, the reload after a win keeps each item with the prefab at its place.
 		Load(4, null, true);
-		foreach (marblesProps p in Ring())
-		{
-			p.transform.position = new Vector3(20f, 0f, 0f);
-		}
+		OutOfRing();
 		Play.Do("wait 0.1");
 		Assert.Equal(202, Init.database[0].items.Count);
 		Assert.All(Enumerable.Range(0, 101), i => Assert.Same(Resources.assets[i], Init.database[0].items[101 + i].attachment));
@@ -226,10 +226,7 @@ public class MatchTests
 
 		// The shooter that leaves with the last marbles hands over with none left to aim at.
 		gestor = Load(4);
-		foreach (marblesProps p in Ring())
-		{
-			p.transform.position = new Vector3(20f, 0f, 0f);
-		}
+		OutOfRing();
 		gestor.playerMarble.transform.position = new Vector3(20f, 0f, 0f);
 		Play.Do("wait 2");
 		Assert.False(gestor.humanPlayer);
