@@ -13,71 +13,70 @@ public class buypowerups : MonoBehaviour
 	/// </summary>
 	public static void writeData(int n, int valor)
 	{
-		string text = Application.persistentDataPath + "/marbles.cfg";
-		string text2 = "0";
+		string _filePath = Application.persistentDataPath + "/marbles.cfg";
 		// A new file starts with zero counts and coins and the sound flag on.
-		if (!File.Exists(text))
+		if (!File.Exists(_filePath))
 		{
-			StreamWriter streamWriter = File.CreateText(text);
-			streamWriter.WriteLine(text2);
-			streamWriter.WriteLine(text2);
-			streamWriter.WriteLine(text2);
-			streamWriter.WriteLine(text2);
-			streamWriter.WriteLine(text2);
+			StreamWriter streamWriter = File.CreateText(_filePath);
+			streamWriter.WriteLine("0");
+			streamWriter.WriteLine("0");
+			streamWriter.WriteLine("0");
+			streamWriter.WriteLine("0");
+			streamWriter.WriteLine("0");
 			streamWriter.WriteLine("1");
-			streamWriter.WriteLine(text2);
+			streamWriter.WriteLine("0");
 			streamWriter.Close();
 		}
-		if (File.Exists(text))
+		if (File.Exists(_filePath))
 		{
-			StreamReader streamReader = File.OpenText(text);
-			int num = int.Parse(streamReader.ReadLine());
-			int num2 = int.Parse(streamReader.ReadLine());
-			int num3 = int.Parse(streamReader.ReadLine());
-			int num4 = int.Parse(streamReader.ReadLine());
-			int num5 = int.Parse(streamReader.ReadLine());
-			int num6 = int.Parse(streamReader.ReadLine());
-			int num7 = int.Parse(streamReader.ReadLine());
+			StreamReader streamReader = File.OpenText(_filePath);
+			int cannon = int.Parse(streamReader.ReadLine());
+			int forcefield = int.Parse(streamReader.ReadLine());
+			int bomb = int.Parse(streamReader.ReadLine());
+			int ninja = int.Parse(streamReader.ReadLine());
+			int hammer = int.Parse(streamReader.ReadLine());
+			int sonido = int.Parse(streamReader.ReadLine());
+			int monedas = int.Parse(streamReader.ReadLine());
 			streamReader.Close();
 			if (n == 1)
 			{
-				num = valor;
+				cannon = valor;
 			}
 			if (n == 2)
 			{
-				num2 = valor;
+				forcefield = valor;
 			}
 			if (n == 3)
 			{
-				num3 = valor;
+				bomb = valor;
 			}
 			if (n == 4)
 			{
-				num4 = valor;
+				ninja = valor;
 			}
 			if (n == 5)
 			{
-				num5 = valor;
+				hammer = valor;
 			}
 			if (n == 6)
 			{
-				num6 = valor;
+				sonido = valor;
 			}
 			if (n == 7)
 			{
-				num7 = valor;
+				monedas = valor;
 			}
 			// CreateText truncates, so all seven lines must be written back or later reads fail on
 			// a missing line.
-			StreamWriter streamWriter2 = File.CreateText(text);
-			streamWriter2.WriteLine(string.Empty + num);
-			streamWriter2.WriteLine(string.Empty + num2);
-			streamWriter2.WriteLine(string.Empty + num3);
-			streamWriter2.WriteLine(string.Empty + num4);
-			streamWriter2.WriteLine(string.Empty + num5);
-			streamWriter2.WriteLine(string.Empty + num6);
-			streamWriter2.WriteLine(string.Empty + num7);
-			streamWriter2.Close();
+			StreamWriter streamWriter = File.CreateText(_filePath);
+			streamWriter.WriteLine(cannon);
+			streamWriter.WriteLine(forcefield);
+			streamWriter.WriteLine(bomb);
+			streamWriter.WriteLine(ninja);
+			streamWriter.WriteLine(hammer);
+			streamWriter.WriteLine(sonido);
+			streamWriter.WriteLine(monedas);
+			streamWriter.Close();
 		}
 	}
 
@@ -87,52 +86,51 @@ public class buypowerups : MonoBehaviour
 	/// </summary>
 	public static void gastaCarta(int n)
 	{
-		string text = Application.persistentDataPath + "/marbles.cfg";
-		if (File.Exists(text))
+		string _filePath = Application.persistentDataPath + "/marbles.cfg";
+		if (File.Exists(_filePath))
 		{
-			StreamReader streamReader = File.OpenText(text);
-			int num = int.Parse(streamReader.ReadLine());
-			int num2 = int.Parse(streamReader.ReadLine());
-			int num3 = int.Parse(streamReader.ReadLine());
-			int num4 = int.Parse(streamReader.ReadLine());
-			int num5 = int.Parse(streamReader.ReadLine());
-			int num6 = int.Parse(streamReader.ReadLine());
-			int num7 = int.Parse(streamReader.ReadLine());
+			StreamReader streamReader = File.OpenText(_filePath);
+			int cannon = int.Parse(streamReader.ReadLine());
+			int forcefield = int.Parse(streamReader.ReadLine());
+			int bomb = int.Parse(streamReader.ReadLine());
+			int ninja = int.Parse(streamReader.ReadLine());
+			int hammer = int.Parse(streamReader.ReadLine());
+			int sonido = int.Parse(streamReader.ReadLine());
+			int monedas = int.Parse(streamReader.ReadLine());
 			streamReader.Close();
-			if (n == 0 && num > 0)
+			if (n == 0 && cannon > 0)
 			{
-				num--;
+				cannon--;
 			}
-			if (n == 1 && num2 > 0)
+			if (n == 1 && forcefield > 0)
 			{
-				num2--;
+				forcefield--;
 			}
-			if (n == 2 && num3 > 0)
+			if (n == 2 && bomb > 0)
 			{
-				num3--;
+				bomb--;
 			}
-			if (n == 3 && num4 > 0)
+			if (n == 3 && ninja > 0)
 			{
-				num4--;
+				ninja--;
 			}
-			if (n == 4 && num5 > 0)
+			if (n == 4 && hammer > 0)
 			{
-				num5--;
+				hammer--;
 			}
-			// Keeps the in-memory count in step with the file; this runs even when the file is
-			// absent.
+			// Keeps the in-memory count in step with the file.
 			if (buypowerups.powerup[n] > 0)
 			{
 				buypowerups.powerup[n]--;
 			}
-			StreamWriter streamWriter = File.CreateText(text);
-			streamWriter.WriteLine(string.Empty + num);
-			streamWriter.WriteLine(string.Empty + num2);
-			streamWriter.WriteLine(string.Empty + num3);
-			streamWriter.WriteLine(string.Empty + num4);
-			streamWriter.WriteLine(string.Empty + num5);
-			streamWriter.WriteLine(string.Empty + num6);
-			streamWriter.WriteLine(string.Empty + num7);
+			StreamWriter streamWriter = File.CreateText(_filePath);
+			streamWriter.WriteLine(cannon);
+			streamWriter.WriteLine(forcefield);
+			streamWriter.WriteLine(bomb);
+			streamWriter.WriteLine(ninja);
+			streamWriter.WriteLine(hammer);
+			streamWriter.WriteLine(sonido);
+			streamWriter.WriteLine(monedas);
 			streamWriter.Close();
 		}
 	}
@@ -142,27 +140,27 @@ public class buypowerups : MonoBehaviour
 	/// </summary>
 	public static void sumaCoins(int valor)
 	{
-		string text = Application.persistentDataPath + "/marbles.cfg";
-		if (File.Exists(text))
+		string _filePath = Application.persistentDataPath + "/marbles.cfg";
+		if (File.Exists(_filePath))
 		{
-			StreamReader streamReader = File.OpenText(text);
-			int num = int.Parse(streamReader.ReadLine());
-			int num2 = int.Parse(streamReader.ReadLine());
-			int num3 = int.Parse(streamReader.ReadLine());
-			int num4 = int.Parse(streamReader.ReadLine());
-			int num5 = int.Parse(streamReader.ReadLine());
-			int num6 = int.Parse(streamReader.ReadLine());
-			int num7 = int.Parse(streamReader.ReadLine());
+			StreamReader streamReader = File.OpenText(_filePath);
+			int cannon = int.Parse(streamReader.ReadLine());
+			int forcefield = int.Parse(streamReader.ReadLine());
+			int bomb = int.Parse(streamReader.ReadLine());
+			int ninja = int.Parse(streamReader.ReadLine());
+			int hammer = int.Parse(streamReader.ReadLine());
+			int sonido = int.Parse(streamReader.ReadLine());
+			int monedas = int.Parse(streamReader.ReadLine());
 			streamReader.Close();
-			num7 += valor;
-			StreamWriter streamWriter = File.CreateText(text);
-			streamWriter.WriteLine(string.Empty + num);
-			streamWriter.WriteLine(string.Empty + num2);
-			streamWriter.WriteLine(string.Empty + num3);
-			streamWriter.WriteLine(string.Empty + num4);
-			streamWriter.WriteLine(string.Empty + num5);
-			streamWriter.WriteLine(string.Empty + num6);
-			streamWriter.WriteLine(string.Empty + num7);
+			monedas += valor;
+			StreamWriter streamWriter = File.CreateText(_filePath);
+			streamWriter.WriteLine(cannon);
+			streamWriter.WriteLine(forcefield);
+			streamWriter.WriteLine(bomb);
+			streamWriter.WriteLine(ninja);
+			streamWriter.WriteLine(hammer);
+			streamWriter.WriteLine(sonido);
+			streamWriter.WriteLine(monedas);
 			streamWriter.Close();
 		}
 	}
@@ -172,8 +170,8 @@ public class buypowerups : MonoBehaviour
 	/// </summary>
 	private void readData()
 	{
-		string text = Application.persistentDataPath + "/marbles.cfg";
-		StreamReader streamReader = File.OpenText(text);
+		string _filePath = Application.persistentDataPath + "/marbles.cfg";
+		StreamReader streamReader = File.OpenText(_filePath);
 		buypowerups.powerup[0] = int.Parse(streamReader.ReadLine());
 		buypowerups.powerup[1] = int.Parse(streamReader.ReadLine());
 		buypowerups.powerup[2] = int.Parse(streamReader.ReadLine());
@@ -190,19 +188,19 @@ public class buypowerups : MonoBehaviour
 	/// </summary>
 	public static int readSonidoData()
 	{
-		string text = Application.persistentDataPath + "/marbles.cfg";
-		if (File.Exists(text))
+		string _filePath = Application.persistentDataPath + "/marbles.cfg";
+		if (File.Exists(_filePath))
 		{
-			StreamReader streamReader = File.OpenText(text);
-			int num = int.Parse(streamReader.ReadLine());
-			num = int.Parse(streamReader.ReadLine());
-			num = int.Parse(streamReader.ReadLine());
-			num = int.Parse(streamReader.ReadLine());
-			num = int.Parse(streamReader.ReadLine());
-			int result = int.Parse(streamReader.ReadLine());
-			num = int.Parse(streamReader.ReadLine());
+			StreamReader streamReader = File.OpenText(_filePath);
+			int.Parse(streamReader.ReadLine());
+			int.Parse(streamReader.ReadLine());
+			int.Parse(streamReader.ReadLine());
+			int.Parse(streamReader.ReadLine());
+			int.Parse(streamReader.ReadLine());
+			int sonido = int.Parse(streamReader.ReadLine());
+			int.Parse(streamReader.ReadLine());
 			streamReader.Close();
-			return result;
+			return sonido;
 		}
 		return 1;
 	}
