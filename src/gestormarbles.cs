@@ -24,7 +24,7 @@ public class GestorMarbles : MonoBehaviour {
 	
 	public bool						humanPlayer;
 	
-	//  íÃíÛíÛí  DECLARAMOS LOS OBJETOS PISTA  íÛíÛíÜí
+	// DECLARAMOS LOS OBJETOS PISTA
 	private GameObject				centropista;
 	private GameObject				puntosalida;
 	
@@ -144,8 +144,8 @@ public class GestorMarbles : MonoBehaviour {
 		radio = Vector3.Distance(puntosalida.transform.position, centropista.transform.position);
 		
 		int 		ind;
-		int[]		marblesOwned1 = new int[101];
-		int[]		marblesOwned2 = new int[101];
+		int[]		indOwned = new int[101];
+		int[]		indNotOwned = new int[101];
 		
 		int			cOwned = 0;
 		int			cNotOwned = 0;
@@ -154,10 +154,10 @@ public class GestorMarbles : MonoBehaviour {
 		// not-owned list.
 		for(int i=0; i<=100; i++){
 			if (Init.owned[i]){
-				marblesOwned1[cOwned] = i;
+				indOwned[cOwned] = i;
 				cOwned++;
 			}else{
-				marblesOwned2[cNotOwned] = i;
+				indNotOwned[cNotOwned] = i;
 				cNotOwned++;	
 			}
 		}
@@ -187,13 +187,13 @@ public class GestorMarbles : MonoBehaviour {
 					// can add a new marble. With fewer than 70 owned, only the first two thirds of
 					// the not-owned list are drawn from. For example, 60 not owned gives indices 0
 					// to 39.
-					ind = marblesOwned2[Random.Range(0, (cNotOwned*2/3))];
+					ind = indNotOwned[Random.Range(0, (cNotOwned*2/3))];
 				}else{
-					ind = marblesOwned2[Random.Range(0, cNotOwned)];				}
+					ind = indNotOwned[Random.Range(0, cNotOwned)];				}
 			}else{
 				// The other twelve are drawn from owned marbles with replacement, so the same type
 				// can appear several times.
-				ind = marblesOwned1[Random.Range(0, cOwned)];
+				ind = indOwned[Random.Range(0, cOwned)];
 			}
 
 			arrayMarbles[i] = (GameObject) Instantiate(tipoMarbles[ind], new Vector3(x,y,z), Quaternion.identity);
@@ -214,7 +214,7 @@ public class GestorMarbles : MonoBehaviour {
 		indpl = 0;
 		india = 0;
 		
-		ind = marblesOwned1[UnityEngine.Random.Range(0, cOwned)];
+		ind = indOwned[UnityEngine.Random.Range(0, cOwned)];
 				
 		x=puntosalida.transform.position.x;
 		y=puntosalida.transform.position.y;
@@ -235,7 +235,7 @@ public class GestorMarbles : MonoBehaviour {
 		playerMarble.AddComponent("CollideSound");
 		playerMarble.GetComponent<CollideSound>().sonidochoque = sonidochoque;
 	    
-	    ind = marblesOwned1[UnityEngine.Random.Range(0, cOwned)];
+	    ind = indOwned[UnityEngine.Random.Range(0, cOwned)];
 
 		iaMarble = (GameObject) Instantiate(tipoMarbles[ind], new Vector3(x,y,z), Quaternion.identity);
 		iaMarble.GetComponent<marblesProps>().number = 998;
@@ -906,7 +906,7 @@ public class GestorMarbles : MonoBehaviour {
 			mensajeactivo = true;
 			
 			if (playerGanador()){
-				GameObject		mensa = (GameObject) Instantiate(mensawon, new Vector3(0.25f, 0.11f, 0), Quaternion.identity);
+				Instantiate(mensawon, new Vector3(0.25f, 0.11f, 0), Quaternion.identity);
 				addGanadas();
 				if (Init.venta){
 					// The reward is 10 coins plus 5 per marble captured. For example, 7 captures
@@ -922,7 +922,7 @@ public class GestorMarbles : MonoBehaviour {
 					buypowerups.sumaCoins(money);
 				}
 			}else{
-				GameObject		mensa = (GameObject) Instantiate(mensalose, new Vector3(0.25f, 0.11f, 0), Quaternion.identity);
+				Instantiate(mensalose, new Vector3(0.25f, 0.11f, 0), Quaternion.identity);
 			}
 		}
 		
