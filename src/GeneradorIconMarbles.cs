@@ -55,7 +55,7 @@ public class GeneradorIconMarbles : MonoBehaviour {
 		// icon n shows the marble at position n; a prefab that is not listed is left out.
 		for (int i=0;i<marblesLoad.Length;i++){
 			int pos=-1;
-			for (int j=0;j<=100;j++){
+			for (int j=0;j<totalTipoMarbles;j++){
 				if (listadoMarbles[j]==marblesLoad[i].name){
 					pos=j;
 					break;

@@ -142,7 +142,7 @@ public class Init : MonoBehaviour {
 			// Stops at the first match; inicio stays -1 when no name matches.
 			for(int j=0;j<=100;j++)
 			{
-				if(ordentexto[j]==(objetos[i]).name)
+				if(ordentexto[j]==objetos[i].name)
 				{
 					inicio=j;
 					break;
@@ -172,7 +172,7 @@ public class Init : MonoBehaviour {
 		}
 		
 		
-		UIStorageSlot[] lista=Global.stor.GetComponentsInChildren<UIStorageSlot>() as UIStorageSlot[];
+		UIStorageSlot[] lista=Global.stor.GetComponentsInChildren<UIStorageSlot>();
 		
 		foreach(UIStorageSlot item in lista)
 		{ 
@@ -197,7 +197,7 @@ public class Init : MonoBehaviour {
 			int inicio=-1;
 			for(int j=0;j<=100;j++)
 			{
-				if(ordentexto[j]==(objetos[i]).name)
+				if(ordentexto[j]==objetos[i].name)
 				{
 					inicio=j;
 					break;
@@ -223,7 +223,7 @@ public class Init : MonoBehaviour {
 			}
 		}
 		
-		UIStorageSlot[] lista=Global.stor.GetComponentsInChildren<UIStorageSlot>() as UIStorageSlot[];
+		UIStorageSlot[] lista=Global.stor.GetComponentsInChildren<UIStorageSlot>();
 		
 		foreach(UIStorageSlot item in lista)
 		{ 

@@ -53,7 +53,7 @@ public class Orbit : MonoBehaviour
 		this.transform.position=GameObject.Find("PuntoSalida").transform.position;
 			
 		this.transform.Translate(0f,5f,0f);
-		this.transform.LookAt(new Vector3(0f,0f,0f));
+		this.transform.LookAt(Vector3.zero);
 		this.transform.Translate(0.0f,0.0f,-distance);
 		Vector3 angles = this.transform.eulerAngles;
 		x = angles.y;
@@ -199,13 +199,13 @@ public class Orbit : MonoBehaviour
 		{
 			targetFly.Translate(0,0,-distance);
 						
-			targetFly.Translate (new Vector3 (0f, 1f, 0f) * alturacamara);
+			targetFly.Translate (Vector3.up * alturacamara);
 		}
 		else
 		{
 			targetFly.Translate(0,0,-distanceia);
 						
-			targetFly.Translate (new Vector3 (0f, 1f, 0f) * alturacamaraia);
+			targetFly.Translate (Vector3.up * alturacamaraia);
 		}
 		StartCoroutine(seekTargetDirect(posbola));
 	}

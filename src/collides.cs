@@ -27,7 +27,7 @@ public class collides : MonoBehaviour {
 			ContactPoint contact = collision.contacts[0];
 	        Quaternion rotation = Quaternion.FromToRotation (Vector3.up, contact.normal);
 	        Vector3 position = contact.point;
-	        Transform clone = Instantiate(explosionPrefab, position, rotation) as Transform;
+	        Instantiate(explosionPrefab, position, rotation);
 			
 			// The struck object must carry marblesProps and GestorSombra; the shadow is a separate
 			// object, so it is destroyed on its own.
@@ -49,11 +49,11 @@ public class collides : MonoBehaviour {
 			ContactPoint contact = collision.contacts[0];
 	        Quaternion rotation = Quaternion.FromToRotation (Vector3.up, contact.normal);
 	        Vector3 position = contact.point;
-	        Transform clone = Instantiate(explosionPrefab, position, rotation) as Transform;
+	        Instantiate(explosionPrefab, position, rotation);
 			
 								
 			// The blast centres on this marble, not on the contact point, and reaches radius 3.
-			Vector3 explosionPos=new Vector3(this.transform.position.x,this.transform.position.y,this.transform.position.z);
+			Vector3 explosionPos=this.transform.position;
 	        Collider[] colliders = Physics.OverlapSphere (explosionPos, radius);
 			GameObject mipropiobola;
 			
