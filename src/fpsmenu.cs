@@ -17,7 +17,7 @@ public class fpsmenu : MonoBehaviour
 		if (this.timeleft <= 0f)
 		{
 			// Example: 120 frames summing 7200 gives 60.00.
-			base.GetComponent<UILabel>().text = string.Empty + (this.accum / this.frames).ToString("f2");
+			GetComponent<UILabel>().text = (this.accum / this.frames).ToString("f2");
 			this.timeleft = this.updateInterval;
 			this.accum = 0f;
 			this.frames = 0f;

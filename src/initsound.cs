@@ -7,15 +7,15 @@ public class initsound : MonoBehaviour
 	/// </summary>
 	private void Start()
 	{
-		UICheckbox component = base.GetComponent<UICheckbox>();
+		UICheckbox checkbox = GetComponent<UICheckbox>();
 		if (Init.sonido)
 		{
-			component.Set2(true);
+			checkbox.Set2(true);
 			Debug.Log("start check true");
 		}
 		else
 		{
-			component.Set2(false);
+			checkbox.Set2(false);
 			Debug.Log("start check false");
 		}
 	}

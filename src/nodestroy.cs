@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class nodestroy : MonoBehaviour
@@ -6,6 +5,6 @@ public class nodestroy : MonoBehaviour
 	private void Awake()
 	{
 		// Keeps this object alive across scene loads; a copy in a reloaded scene adds another.
-		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+		DontDestroyOnLoad(gameObject);
 	}
 }

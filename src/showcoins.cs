@@ -5,6 +5,6 @@ public class showcoins : MonoBehaviour
 	private void Update()
 	{
 		// Rebuilds the label every frame so purchases show immediately.
-		base.GetComponent<UILabel>().text = "Coins: " + buypowerups.coins;
+		GetComponent<UILabel>().text = "Coins: " + buypowerups.coins;
 	}
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class tutorial : MonoBehaviour
@@ -8,7 +7,7 @@ public class tutorial : MonoBehaviour
 		// Hides the tutorial only once more than seven items are owned.
 		if (Init.totalOwned > 7)
 		{
-			UnityEngine.Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 	}
 }
